@@ -8,7 +8,19 @@ public enum MissionType
 	KillNum ,
 	CoinNum ,
 	ShootNum ,
-	LingeringTime 
+	LingeringTime ,
+	NotHit ,
+	HardScoreMore ,
+	ScoreMore ,
+	ScoreLess ,
+	HurtLess ,
+	DestroyLandUnitsMore ,
+	DestroyPlaneMore ,
+	DestroyLargeAircraftMore ,
+	DestroyBatteryMore ,
+	DestroyBatteryLess ,
+	DestroyBoatMore ,
+	HardPass 
 }
 //等级任务表
 [System.Serializable]
