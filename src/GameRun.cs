@@ -210,6 +210,7 @@ public class GameRun : MonoBehaviour
 	void Update()
 	{
 		GetEnemyAtt();
+		PlayBloodAnimation();
 		SkillTip();
 		ChangeSkillNum();
 		ChangePropState ();

@@ -100,6 +100,7 @@ public class GameWin : IgnoreTimeScale
 
     void Update()
     {
+        ChangeEnemy();
         if (IsFinish)
         {
             AddScore();

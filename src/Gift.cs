@@ -93,13 +93,15 @@ public class Gift : MonoBehaviour
         }
         else
         {
-            // The 20000 coins are granted whenever the summed wait passes 3599. giftTime is then
-            // overwritten below, so the 3599 cap is not kept.
+            // Once the summed wait passes 3599, every collect waits 3599 and pays 20000 coins;
+            // the rolling step below no longer runs.
             if (UIManager.getGiftTime[0] + UIManager.getGiftTime[1] + UIManager.getGiftTime[2] > 3599)
             {
                 UIManager.giftTime = 3599;
                 UIManager.AddGold(20000);
                 UIManager.SetMessage("恭喜获得20000金币,下次可以获得20000金币");
+                Init();
+                return;
             }
 
             //时间向前
