@@ -35,7 +35,7 @@ static class Play
     /// <summary>
     /// Taps the button and lets the screen react.
     /// </summary>
-    public static void Tap(string name, float seconds = 1)
+    public static void Tap(string name, float seconds = 1.5f)
     {
         Assert.True(UICamera.Click(name), "no active button " + name);
         Wait(seconds);
