@@ -275,6 +275,7 @@ public class GameFail : IgnoreTimeScale
     {
     	async =  Application.LoadLevelAsync ("Null");
 		yield return async;
+    	UIManager.isGameFail = false;
     	
     	Destroy (UIManager.UIManagerScript.uiParent.FindChild ("GameRun(Clone)").gameObject);
 		Destroy (gameObject);
