@@ -353,6 +353,7 @@ public class UIManager : MonoBehaviour
     /// </summary>
     public static void SetMessage(string text)
     {
+        Debug.Log("message: " + text);
         GameObject message = UIManagerScript.AddToUI(UIManagerScript.MessageObj);
         message.GetComponent<UILabel>().text = text;
         UIManagerScript.StartCoroutine(UIManagerScript.HideMessage(message));

@@ -39,11 +39,6 @@ namespace UnityEngine
             return base.GetHashCode();
         }
 
-        public override string ToString()
-        {
-            return name;
-        }
-
         /// <summary>Takes effect at the end of the frame.</summary>
         public static void Destroy(Object obj)
         {
@@ -100,7 +95,7 @@ namespace UnityEngine
             {
                 foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (field.IsPublic || field.IsDefined(typeof(SerializeField), false))
+                    if (field.IsPublic)
                     {
                         field.SetValue(copy, Remap(field.GetValue(source), map));
                     }
@@ -127,11 +122,6 @@ namespace UnityEngine
         }
     }
 
-    [AttributeUsage(AttributeTargets.Field)]
-    public class SerializeField : Attribute
-    {
-    }
-
     public class GameObject : Object
     {
         public string tag = "Untagged";
@@ -139,10 +129,6 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal bool keepOnLoad;
         bool active = true;
-
-        public GameObject() : this("New Game Object")
-        {
-        }
 
         public GameObject(string name)
         {
@@ -827,17 +813,7 @@ namespace UnityEngine
 
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
         public static void SetInt(string key, int value) { Values[key] = value.ToString(); }
-        public static void SetFloat(string key, float value) { Values[key] = value.ToString(System.Globalization.CultureInfo.InvariantCulture); }
-        public static void SetString(string key, string value) { Values[key] = value; }
         public static int GetInt(string key, int defaultValue = 0) { return HasKey(key) ? int.Parse(Values[key]) : defaultValue; }
-        public static float GetFloat(string key, float defaultValue = 0f) { return HasKey(key) ? float.Parse(Values[key], System.Globalization.CultureInfo.InvariantCulture) : defaultValue; }
-        public static string GetString(string key, string defaultValue = "") { return HasKey(key) ? Values[key] : defaultValue; }
-
-        public static void DeleteAll()
-        {
-            Values.Clear();
-            Save();
-        }
 
         public static void Save()
         {
