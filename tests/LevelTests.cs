@@ -3,19 +3,11 @@ using Xunit;
 
 public class LevelTests
 {
-    static void Unlock(int levels)
-    {
-        for (int i = 0; i < levels; i++)
-        {
-            UIManager.levelUnlock[i] = 1;
-        }
-    }
-
     [Fact]
     public void LevelSelectionShowsMissionsStarsAndBrowses()
     {
         Play.Start();
-        Unlock(2);
+        Play.UnlockLevels(2);
         UIManager.LevelStars[0] = 2;
         UIManager.LevelMissionList[0, 1] = 1;
         Play.ToSelectLevels();
@@ -42,7 +34,7 @@ public class LevelTests
     public void EndlessLevelShowsTheRanks()
     {
         Play.Start();
-        Unlock(9);
+        Play.UnlockLevels(9);
         UIManager.EndlessRank[0] = 3725;
         UIManager.EndlessRank[1] = 216000;
         Play.ToSelectLevels();
@@ -58,7 +50,7 @@ public class LevelTests
     public void OpensOnTheLastUnlockedLevel()
     {
         Play.Start();
-        Unlock(3);
+        Play.UnlockLevels(3);
         Play.ToSelectLevels();
         Assert.Equal(2, UIManager.curLevelID);
         Assert.NotNull(Play.Find("Confirm"));
@@ -108,7 +100,7 @@ public class LevelTests
     public void LoadingOffersTheLastPlaneFromLevelThreeOn()
     {
         Play.Start();
-        Unlock(4);
+        Play.UnlockLevels(4);
         Play.ToSelectLevels();
         Play.Tap("Confirm", 2);
         Assert.NotNull(Play.Find("PlaneOffer"));
@@ -129,7 +121,7 @@ public class LevelTests
     public void PastTheLastLevelLoadingReturnsToTheMainMenu()
     {
         Play.Start();
-        Unlock(10);
+        Play.UnlockLevels(10);
         Play.ToSelectLevels();
         Assert.Equal(9, UIManager.curLevelID);
         Play.Tap("Confirm", 2);

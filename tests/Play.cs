@@ -68,6 +68,17 @@ static class Play
         return found;
     }
 
+    /// <summary>
+    /// Progress as if the first levels had been won.
+    /// </summary>
+    public static void UnlockLevels(int levels)
+    {
+        for (int i = 0; i < levels; i++)
+        {
+            UIManager.levelUnlock[i] = 1;
+        }
+    }
+
     public static void ToSelectPlane()
     {
         Tap("1", 5);

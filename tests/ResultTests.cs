@@ -13,15 +13,6 @@ public class ResultTests
         Play.Wait(1.5f);
     }
 
-    static void ToEndlessRun()
-    {
-        for (int i = 0; i < 9; i++)
-        {
-            UIManager.levelUnlock[i] = 1;
-        }
-        Play.ToGameRun();
-    }
-
     [Fact]
     public void WinningCountsUpUnlocksTheNextLevelAndGoesOn()
     {
@@ -54,10 +45,7 @@ public class ResultTests
     public void WinMissionsAndStarsKeepTheBestAndOpenHarderModes()
     {
         Play.Start();
-        for (int i = 0; i < 8; i++)
-        {
-            UIManager.levelUnlock[i] = 1;
-        }
+        Play.UnlockLevels(8);
         UIManager.LevelStars[7] = 3;
         UIManager.FacilityValue = 2;
         UIManager.gameFacilityValue = 2;
@@ -187,7 +175,8 @@ public class ResultTests
     public void EndlessFailEntersTheTimeIntoTheRanks()
     {
         Play.Start();
-        ToEndlessRun();
+        Play.UnlockLevels(9);
+        Play.ToGameRun();
         UIManager.EndlessRank = new int[] { 50, 40, 30, 20 };
         LoseLastLife();
         UIManager.GameRunStartTime = Time.time - 45;
