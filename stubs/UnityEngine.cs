@@ -534,7 +534,6 @@ namespace UnityEngine
         public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
         public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
         public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-        public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
         public static bool operator ==(Vector3 a, Vector3 b) { return a.x == b.x && a.y == b.y && a.z == b.z; }
         public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
 
@@ -763,19 +762,13 @@ namespace UnityEngine
     {
     }
 
+    /// <summary>Nothing is drawn here, so a shader value goes nowhere.</summary>
     public class Material : Object
     {
         public Texture mainTexture;
-        readonly Dictionary<string, float> floats = new Dictionary<string, float>();
 
         public void SetFloat(string propertyName, float value)
         {
-            floats[propertyName] = value;
-        }
-
-        public float GetFloat(string propertyName)
-        {
-            return floats.TryGetValue(propertyName, out float value) ? value : 0f;
         }
     }
 

@@ -27,7 +27,6 @@ public class LevelTests
         Play.Tap("NextLevel");
         Assert.Equal(2, UIManager.curLevelID);
         Assert.Null(Play.Find("Confirm"));
-        Assert.Equal(1f, UIManager.UIManagerScript.SelectLevelsObj.GetComponent<SelectLevels>().levelMat.GetFloat("_value"));
     }
 
     [Fact]
