@@ -1,5 +1,7 @@
 // Stand-in for the payment (billing) SDK and the ad SDK: each call logs one line. Nothing is
-// bought: Buy answers "Negative" unless a test sets AnswerForTests.
+// bought: Buy answers "Negative" on a later frame, as a store answers after its own dialog,
+// unless a test sets AnswerForTests.
+using System.Collections;
 using UnityEngine;
 
 public static class PaymentUnityDemo
@@ -11,14 +13,24 @@ public static class PaymentUnityDemo
 
     public static void Buy(int id, GameObject target, string callback)
     {
-        Debug.Log("PaymentUnityDemo.Buy " + id + " -> " + callback + ": " + AnswerForTests);
-        target.SendMessage(callback, AnswerForTests, SendMessageOptions.RequireReceiver);
+        Answer(id.ToString(), target, callback);
     }
 
     public static void Buy(IAPEnum item, GameObject target, string callback)
     {
+        Answer(item.ToString(), target, callback);
+    }
+
+    static void Answer(string item, GameObject target, string callback)
+    {
         Debug.Log("PaymentUnityDemo.Buy " + item + " -> " + callback + ": " + AnswerForTests);
-        target.SendMessage(callback, AnswerForTests, SendMessageOptions.RequireReceiver);
+        target.GetComponent<MonoBehaviour>().StartCoroutine(Answering(target, callback, AnswerForTests));
+    }
+
+    static IEnumerator Answering(GameObject target, string callback, string answer)
+    {
+        yield return null;
+        target.SendMessage(callback, answer, SendMessageOptions.RequireReceiver);
     }
 
     public static void Share()

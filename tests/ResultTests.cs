@@ -108,8 +108,16 @@ public class ResultTests
         LoseLastLife();
         Play.Tap("Resurgence");
         Assert.Contains("PaymentUnityDemo.Buy 1 -> ResurgenceMessage: Negative", Debug.lines);
+        int timer = int.Parse(Play.Label("Timer"));
+        Play.Wait(2);
         Assert.Equal(UIManager.UISTATE.GameFail, Play.State);
-        Assert.Equal("8", Play.Label("Timer").Trim());
+        Assert.True(int.Parse(Play.Label("Timer")) < timer);
+        Play.Wait(10);
+        Assert.Equal(UIManager.UISTATE.SelectPlane, Play.State);
+        Play.Tap("Confirm");
+        Play.Tap("Confirm", 2);
+        Play.Tap("Start");
+        LoseLastLife();
         PaymentUnityDemo.AnswerForTests = "Positive";
         Play.Tap("Resurgence");
         Assert.Equal(10, (int)UIManager.Diamonds);
@@ -157,18 +165,6 @@ public class ResultTests
         Play.Tap("Return1");
         Assert.Equal(UIManager.UISTATE.GameFail, Play.State);
         Assert.Equal("4", Play.Label("UpPromptDotLabel"));
-    }
-
-    [Fact]
-    public void FailCountdownEndsInARestart()
-    {
-        Play.Start();
-        Play.ToGameRun();
-        LoseLastLife();
-        Play.Wait(3);
-        Assert.Equal(UIManager.UISTATE.GameFail, Play.State);
-        Play.Wait(9);
-        Assert.Equal(UIManager.UISTATE.SelectPlane, Play.State);
     }
 
     [Fact]
