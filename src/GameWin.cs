@@ -133,8 +133,8 @@ public class GameWin : IgnoreTimeScale
             //最终分数＞designer给的数字
             else if (missionType == MissionType.HardScoreMore)
             {
-                // Counts only on difficulty 2 (the same check as HardPass), unlike ScoreMore.
-                if (UIManager.gameFacilityValue == 2 && UIManager.scoreTemp > missionValue)
+                // Counts only on difficulty 3, Hard (the same check as HardPass), unlike ScoreMore.
+                if (UIManager.gameFacilityValue == 3 && UIManager.scoreTemp > missionValue)
                 {
                     UIManager.LevelMissionList[curLevelID, i] = 1;
                 }
@@ -217,7 +217,7 @@ public class GameWin : IgnoreTimeScale
             //关卡难度
             else if (missionType == MissionType.HardPass)
             {
-                if (UIManager.gameFacilityValue == 2)
+                if (UIManager.gameFacilityValue == 3)
                 {
                     UIManager.LevelMissionList[curLevelID, i] = 1;
                 }

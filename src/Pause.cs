@@ -197,7 +197,7 @@ public class Pause : MonoBehaviour
 		UIManager.UIManagerScript.UpdateMenu(UIManager.UISTATE.GameRun);
 
 		//飞机火力等级回复到初始
-		PCManager.PCManagerScript.pc[PCManager.PCManagerScript.currentPC].fireLevel = 0;
+		PCManager.PCManagerScript.pc[PCManager.PCManagerScript.currentPC].fireLevel = PCManager.PCManagerScript.GetInitialFire();
 
 		//时间速度变正
 		Time.timeScale = 1;

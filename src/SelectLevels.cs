@@ -135,9 +135,7 @@ public class SelectLevels : MonoBehaviour
 		}
 		else
 		{
-			// Only two difficulty sprites are updated, so with gameFacilityValue 3 both show
-			// "Dark".
-			for (int i = 0; i < 2; i++) 
+			for (int i = 0; i < facility.Length; i++) 
 			{
 				if (i == (UIManager.gameFacilityValue - 1)) 
 				{

@@ -641,6 +641,7 @@ public class SelectPlane : MonoBehaviour
 
 							if (UIManager.LessGold (price [curPlane])) {
 								CanPay = true;
+								NewHandGiftObj.SetActive (false);
 							} else {
 								CanPay = false;
 							}

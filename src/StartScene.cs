@@ -182,7 +182,7 @@ public static class StartScene
         levels.LevelMissionLable = Many<UILabel>("Mission", 4, go);
         levels.MissionDotsSprite = Many<UISprite>("MissionDot", 4, go);
         levels.GameFacilityObj = Node("GameFacility", go);
-        levels.facility = Many<UISprite>("Facility", 2, levels.GameFacilityObj);
+        levels.facility = Many<UISprite>("Facility", 3, levels.GameFacilityObj);
         Button("Easy", levels.GameFacilityObj, go);
         Button("Normal", levels.GameFacilityObj, go);
         Button("Hard", levels.GameFacilityObj, go);

@@ -161,6 +161,12 @@ public class UIManager : MonoBehaviour
         IsGameWin = false;
         isGameFail = false;
         isGameRunUIShack = false;
+        goldsTemp = 0;
+        scoreTemp = 0;
+        comboPoint = 0;
+        MaxComboPoint = 0;
+        Fire1Number = 0;
+        HurtNumber = 0;
         PCManager.blood = 30;
         PCManager.PCManagerScript.pcState = PCManager.PCSTATE.birth;
     }

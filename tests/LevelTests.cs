@@ -71,6 +71,10 @@ public class LevelTests
         Assert.Equal("Dark", Play.Find("Facility0").GetComponent<UISprite>().spriteName);
         Play.Tap("Hard");
         Assert.Equal(2, UIManager.gameFacilityValue);
+        UIManager.FacilityValue = 3;
+        Play.Tap("Hard");
+        Assert.Equal("Light", Play.Find("Facility2").GetComponent<UISprite>().spriteName);
+        Assert.Equal("Dark", Play.Find("Facility1").GetComponent<UISprite>().spriteName);
         Play.Tap("Easy");
         Assert.Equal(1, UIManager.gameFacilityValue);
         Play.Wait(2);

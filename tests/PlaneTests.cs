@@ -47,12 +47,18 @@ public class PlaneTests
     }
 
     [Fact]
-    public void ConfirmOnALockedPlaneBuysItWithDiamondsAndGoesOn()
+    public void ConfirmOnALockedPlaneBuysItAndGoesOn()
     {
         Play.Start();
+        UIManager.golds = 45000;
         UIManager.Diamonds = 40;
         Play.ToSelectPlane();
         Play.Tap("HintArrowsR");
+        Play.Tap("Confirm");
+        Assert.Equal(1, UIManager.planeUnlock[1]);
+        Assert.Equal(UIManager.UISTATE.SelectLevels, Play.State);
+        Play.Tap("Return");
+        Assert.Null(Play.Find("NewHandGift"));
         Play.Tap("HintArrowsR");
         Play.Tap("Confirm");
         Assert.Equal(1, UIManager.planeUnlock[2]);

@@ -60,11 +60,21 @@ public class ResultTests
         Assert.Equal(3, UIManager.LevelStars[7]);
         Assert.Equal(0, UIManager.LevelMissionList[7, 0]);
         Assert.Equal(1, UIManager.LevelMissionList[7, 1]);
-        Assert.Equal(1, UIManager.LevelMissionList[7, 2]);
-        Assert.Equal(1, UIManager.LevelMissionList[7, 3]);
+        Assert.Equal(0, UIManager.LevelMissionList[7, 2]);
+        Assert.Equal(0, UIManager.LevelMissionList[7, 3]);
         Play.Tap("Return", 2);
         Assert.Equal(UIManager.UISTATE.MainMenu, Play.State);
         Assert.Equal(1, UIManager.levelUnlock[8]);
+        Play.ToSelectLevels();
+        Play.Tap("PreLevel");
+        Play.Tap("Hard");
+        Play.Tap("Confirm", 2);
+        Play.Tap("Start");
+        UIManager.scoreTemp = 7000;
+        UIManager.UIManagerScript.BossDead();
+        Play.Wait(1);
+        Assert.Equal(1, UIManager.LevelMissionList[7, 2]);
+        Assert.Equal(1, UIManager.LevelMissionList[7, 3]);
     }
 
     [Fact]

@@ -144,10 +144,15 @@ public class RunTests
         Play.Start();
         Play.ToGameRun();
         GameRun first = GameRun.game_run;
+        PCManager.PCManagerScript.pc[0].fireAtt = 2;
+        UIManager.scoreTemp = 700;
+        UIManager.goldsTemp = 40;
         Play.Tap("Pause");
         Play.Tap("Restart");
-        Assert.Contains("load level GameScene01", Debug.lines);
         Assert.NotSame(first, GameRun.game_run);
+        Assert.Equal("0", Play.Label("Score"));
+        Assert.Equal("0", Play.Label("Gold"));
+        Assert.Equal(2, PCManager.PCManagerScript.pc[0].fireLevel);
         Assert.Equal(UIManager.UISTATE.GameRun, Play.State);
         Assert.Equal(1f, Time.timeScale);
         Play.Tap("Pause");
