@@ -56,6 +56,8 @@ public static class StartScene
         manager.GameWinObj = GameWinPrefab(prefabs);
         manager.GameAchievementObj = HelpPrefab(prefabs);
         manager.GameShopObj = Node("GameShop", prefabs);
+        manager.GameShopObj.AddComponent<GameShop>();
+        Button("Return", manager.GameShopObj, manager.GameShopObj);
         manager.GiftObj = GiftPrefab(prefabs);
         manager.MessageObj = Add<UILabel>("Message", prefabs).gameObject;
         manager.MessageDialogObj = MessageDialogPrefab(prefabs);

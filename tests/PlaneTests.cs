@@ -174,5 +174,10 @@ public class PlaneTests
         Play.Tap("Pay");
         Assert.Equal(UIManager.UISTATE.GameShop, Play.State);
         Assert.NotNull(Play.Find("GameShop(Clone)"));
+        Play.Tap("Return");
+        Assert.Equal(UIManager.UISTATE.SelectPlane, Play.State);
+        Assert.Null(Play.Find("GameShop(Clone)"));
+        Play.Tap("HintArrowsR");
+        Assert.Equal(1, SelectPlane.curPlane);
     }
 }
