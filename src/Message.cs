@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 确认对话框: OK answers the callback with "Positive", Cancel with "Negative".
+/// Confirmation dialog: OK answers the callback with "Positive", Cancel with "Negative".
 /// </summary>
 public class Message : MonoBehaviour
 {
@@ -13,10 +13,7 @@ public class Message : MonoBehaviour
 
     public static void TipDialog(string title, string text, GameObject target, string callback)
     {
-        GameObject dialog = (GameObject)Instantiate(UIManager.UIManagerScript.MessageDialogObj);
-        dialog.transform.parent = UIManager.UIManagerScript.uiParent;
-        dialog.transform.localPosition = Vector3.zero;
-        dialog.transform.localScale = Vector3.one;
+        GameObject dialog = UIManager.UIManagerScript.AddToUI(UIManager.UIManagerScript.MessageDialogObj);
         Message message = dialog.GetComponent<Message>();
         message.titleLabel.text = title;
         message.textLabel.text = text;

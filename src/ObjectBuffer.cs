@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 对象池: one child container per prefab, named after it and carrying its tag.
+/// Object pool: one child container per prefab, named after it and carrying its tag.
 /// </summary>
 public class ObjectBuffer : MonoBehaviour
 {
@@ -13,7 +13,7 @@ public class ObjectBuffer : MonoBehaviour
     }
 
     /// <summary>
-    /// 取出一个对象: reuses an inactive copy of the prefab, or makes one.
+    /// Takes an object out: reuses an inactive copy of the prefab, or makes one.
     /// </summary>
     public static GameObject InstantiateObject(GameObject prefab, Vector3 pos, Quaternion rot)
     {

@@ -29,7 +29,7 @@ public class LevelStar
 }
 
 /// <summary>
-/// 玩家飞机管理: plane data, lives and health, the bomb and the shield.
+/// The player's planes: plane data, lives and health, the bomb and the shield.
 /// </summary>
 public class PCManager : MonoBehaviour
 {
@@ -88,7 +88,7 @@ public class PCManager : MonoBehaviour
     }
 
     /// <summary>
-    /// 全屏炸弹: enemies and their bullets go back to the pool.
+    /// Full-screen bomb: enemies and their bullets go back to the pool.
     /// </summary>
     public void Skill()
     {
@@ -133,7 +133,7 @@ public class PCManager : MonoBehaviour
     }
 
     /// <summary>
-    /// 初始火力: one level per fire upgrade.
+    /// Initial fire level: one level per fire upgrade.
     /// </summary>
     public int GetInitialFire()
     {

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 开始场景: the stand-in for the editor-made start scene and its prefabs. Load() builds blank
+/// The start scene: the stand-in for the editor-made start scene and its prefabs. Load() builds blank
 /// placeholder objects where the scripts look for them, with the inspector data the screens need.
 /// The prefabs wait in an inactive holder, so they never run; their copies do.
 /// </summary>
@@ -297,7 +297,7 @@ public static class StartScene
     }
 
     /// <summary>
-    /// 关卡任务: the missions SelectLevels.LevelMissionString describes, one row per mission and
+    /// Level missions: the missions SelectLevels.LevelMissionString describes, one row per mission and
     /// one column per level. The endless level 8 has none.
     /// </summary>
     private static LevelMission[] LevelMissions()
@@ -396,7 +396,7 @@ public static class StartScene
     }
 
     /// <summary>
-    /// 按钮: a collider and a MyUIButton sending its name to the prefab.
+    /// A button: a collider and a MyUIButton sending its name to the prefab.
     /// </summary>
     private static GameObject Button(string name, GameObject parent, GameObject target, string functionName = "ButtonMessage")
     {
@@ -409,7 +409,7 @@ public static class StartScene
     }
 
     /// <summary>
-    /// 界面动画: starts disabled and reports AnimaFinish to the receiver when it ends.
+    /// A screen tween: starts disabled and reports AnimaFinish to the receiver when it ends.
     /// </summary>
     private static T Tween<T>(GameObject go, GameObject receiver) where T : UITweener, new()
     {

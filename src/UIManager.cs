@@ -3,7 +3,7 @@ using System.Collections;
 using CodeStage.AntiCheat.ObscuredTypes;
 
 /// <summary>
-/// 界面管理: opens one screen per state, holds the progress the screens share and saves it.
+/// Screen manager: opens one screen per state, holds the progress the screens share and saves it.
 /// </summary>
 public class UIManager : MonoBehaviour
 {
@@ -57,23 +57,23 @@ public class UIManager : MonoBehaviour
     public static string UIFocus = "";
 
     //存档数据
-    public static ObscuredInt golds = 0;
-    public static ObscuredInt Diamonds = 0;
-    public static int score = 0;
-    public static ObscuredInt[] skillNum = { 3, 3 };
-    public static int[] planeUnlock = { 1, 0, 0, 0 };
-    public static int[] levelUnlock = { 1, 0, 0, 0, 0, 0, 0, 0, 0, 0 };
+    public static ObscuredInt golds;
+    public static ObscuredInt Diamonds;
+    public static int score;
+    public static ObscuredInt[] skillNum = new ObscuredInt[2];
+    public static int[] planeUnlock = new int[4];
+    public static int[] levelUnlock = new int[10];
     public static int[] LevelStars = new int[9];
     public static int[,] LevelMissionList = new int[9, 4];
     public static int[] EndlessRank = new int[4];
-    public static int FacilityValue = 1;
+    public static int FacilityValue;
     public static int[] achievement = new int[10];
-    public static bool playMusic = true;
-    public static bool playVibrate = true;
-    public static int giftTime = 0;
-    public static int getGiftIndex = 0;
-    public static int[] getGiftTime = { 60, 120, 300 };
-    public static int[] getGiftCoins = { 200, 500, 1000 };
+    public static bool playMusic;
+    public static bool playVibrate;
+    public static int giftTime;
+    public static int getGiftIndex;
+    public static int[] getGiftTime = new int[3];
+    public static int[] getGiftCoins = new int[3];
 
     //本局数据
     public static int curLevelID;
@@ -141,7 +141,7 @@ public class UIManager : MonoBehaviour
         }
     }
 
-    private GameObject AddToUI(GameObject prefab)
+    public GameObject AddToUI(GameObject prefab)
     {
         GameObject obj = (GameObject)Instantiate(prefab);
         obj.transform.parent = uiParent;

@@ -37,8 +37,6 @@ public abstract class UITweener : MonoBehaviour
     public enum Method
     {
         Linear,
-        EaseIn,
-        EaseOut,
         EaseInOut,
     }
 
@@ -123,10 +121,6 @@ public abstract class UITweener : MonoBehaviour
     {
         switch (method)
         {
-            case Method.EaseIn:
-                return f * f;
-            case Method.EaseOut:
-                return 1f - (1f - f) * (1f - f);
             case Method.EaseInOut:
                 return f * f * (3f - 2f * f);
             default:
@@ -190,20 +184,12 @@ public class TweenPosition : UITweener
 }
 
 /// <summary>
-/// Tweens the color of the UISprite on the same object, if there is one.
+/// The color tween. Nothing in this code sets its colors, so it only runs and reports.
 /// </summary>
 public class TweenColor : UITweener
 {
-    public Color from = Color.white;
-    public Color to = Color.white;
-
     protected override void OnUpdate(float factor)
     {
-        UISprite sprite = GetComponent<UISprite>();
-        if (sprite != null)
-        {
-            sprite.color = Color.Lerp(from, to, factor);
-        }
     }
 }
 

@@ -325,11 +325,6 @@ namespace UnityEngine
             get { return owner.transform; }
         }
 
-        public string tag
-        {
-            get { return owner.tag; }
-        }
-
         public Camera camera
         {
             get { return GetComponent<Camera>(); }
@@ -534,17 +529,11 @@ namespace UnityEngine
         public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
         public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
         public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-        public static bool operator ==(Vector3 a, Vector3 b) { return a.x == b.x && a.y == b.y && a.z == b.z; }
-        public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
 
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
         {
             return a + (b - a) * t;
         }
-
-        public override bool Equals(object other) { return other is Vector3 v && this == v; }
-        public override int GetHashCode() { return x.GetHashCode() ^ y.GetHashCode() ^ z.GetHashCode(); }
-        public override string ToString() { return "(" + x + ", " + y + ", " + z + ")"; }
     }
 
     /// <summary>A rotation kept as its Euler angles.</summary>
@@ -582,21 +571,12 @@ namespace UnityEngine
             this.a = a;
         }
 
-        public Color(float r, float g, float b) : this(r, g, b, 1f)
-        {
-        }
-
         public static Color white { get { return new Color(1, 1, 1, 1); } }
         public static Color grey { get { return new Color(0.5f, 0.5f, 0.5f, 1); } }
-
-        public static Color Lerp(Color a, Color b, float t)
-        {
-            return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
-        }
     }
 
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-    public enum Space { World, Self }
+    public enum Space { World }
     public enum RuntimePlatform { LinuxPlayer, Android }
     public enum KeyCode { Escape }
 

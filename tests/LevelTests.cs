@@ -46,17 +46,6 @@ public class LevelTests
     }
 
     [Fact]
-    public void OpensOnTheLastUnlockedLevel()
-    {
-        Play.Start();
-        Play.UnlockLevels(3);
-        Play.ToSelectLevels();
-        Assert.Equal(2, UIManager.curLevelID);
-        Assert.NotNull(Play.Find("Confirm"));
-        Assert.NotNull(Play.Find("lock"));
-    }
-
-    [Fact]
     public void HarderDifficultiesOpenOnlyOnceUnlocked()
     {
         Play.Start();

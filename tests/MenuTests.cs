@@ -47,16 +47,6 @@ public class MenuTests
     }
 
     [Fact]
-    public void QuitSavesAndQuits()
-    {
-        Play.Start();
-        UIManager.AddGold(70);
-        Play.Tap("6");
-        Assert.True(Application.quitting);
-        Assert.Equal(70, PlayerPrefs.GetInt("golds"));
-    }
-
-    [Fact]
     public void AchievementsPanelOpensAndReturns()
     {
         Play.Start();

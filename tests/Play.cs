@@ -21,6 +21,7 @@ static class Play
             File.Delete(PlayerPrefs.path);
         }
         PlayerPrefs.Reload();
+        Debug.lines.Clear();
         PaymentUnityDemo.AnswerForTests = "Negative";
         UIManager.gameFacilityValue = 1;
         StartScene.Load();

@@ -171,6 +171,13 @@ public class RunTests
         Transform hud = GameRun.game_run.transform;
         Vector3 rest = hud.localPosition;
         GameRun.game_run.SetCameraOffset();
+        bool moved = false;
+        for (int i = 0; i < 10; i++)
+        {
+            Engine.Step();
+            moved |= !hud.localPosition.Equals(rest);
+        }
+        Assert.True(moved);
         Assert.True(UIManager.isGameRunUIShack);
         Play.Wait(1);
         Assert.False(UIManager.isGameRunUIShack);
