@@ -20,7 +20,6 @@ public class UISprite : MonoBehaviour
 
     public float alpha
     {
-        get { return color.a; }
         set { color = new Color(color.r, color.g, color.b, value); }
     }
 
@@ -40,7 +39,7 @@ public abstract class UITweener : MonoBehaviour
         EaseInOut,
     }
 
-    public Method method = Method.Linear;
+    public Method method;
     public float duration = 1f;
     public GameObject eventReceiver;
     public string callWhenFinished;
@@ -52,7 +51,6 @@ public abstract class UITweener : MonoBehaviour
     void OnEnable()
     {
         mLastRealTime = Time.realtimeSinceStartup;
-        OnTweenEnable();
     }
 
     void Update()
@@ -61,7 +59,7 @@ public abstract class UITweener : MonoBehaviour
         float delta = now - mLastRealTime;
         mLastRealTime = now;
 
-        float step = duration > 0f ? delta / duration : 1f;
+        float step = delta / duration;
         mFactor += mForward ? step : -step;
 
         bool finished = mForward ? mFactor >= 1f : mFactor <= 0f;
@@ -74,7 +72,7 @@ public abstract class UITweener : MonoBehaviour
         if (finished)
         {
             enabled = false;
-            if (eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished))
+            if (eventReceiver != null)
             {
                 eventReceiver.SendMessage(callWhenFinished, gameObject.name, SendMessageOptions.DontRequireReceiver);
             }
@@ -109,10 +107,6 @@ public abstract class UITweener : MonoBehaviour
         mForward = true;
         mLastRealTime = Time.realtimeSinceStartup;
         enabled = true;
-    }
-
-    protected virtual void OnTweenEnable()
-    {
     }
 
     protected abstract void OnUpdate(float factor);
@@ -194,33 +188,17 @@ public class TweenColor : UITweener
 }
 
 /// <summary>
-/// Moves and turns this transform between two others. A null 'from' means where it stood when
-/// enabled.
+/// Moves and turns this transform between two others.
 /// </summary>
 public class TweenTransform : UITweener
 {
     public Transform from;
     public Transform to;
 
-    private Vector3 mStartPos;
-    private Quaternion mStartRot = Quaternion.identity;
-
-    protected override void OnTweenEnable()
-    {
-        mStartPos = transform.position;
-        mStartRot = transform.rotation;
-    }
-
     protected override void OnUpdate(float factor)
     {
-        if (to == null)
-        {
-            return;
-        }
-        Vector3 fromPos = from != null ? from.position : mStartPos;
-        Quaternion fromRot = from != null ? from.rotation : mStartRot;
-        transform.position = Vector3.Lerp(fromPos, to.position, factor);
-        transform.rotation = Quaternion.Lerp(fromRot, to.rotation, factor);
+        transform.position = Vector3.Lerp(from.position, to.position, factor);
+        transform.rotation = Quaternion.Lerp(from.rotation, to.rotation, factor);
     }
 }
 
@@ -291,7 +269,7 @@ public static class UICamera
         GameObject target = null;
         foreach (GameObject go in Engine.Objects)
         {
-            if (go != null && go.name == name && go.activeInHierarchy)
+            if (go.name == name && go.activeInHierarchy)
             {
                 target = go;
             }

@@ -20,11 +20,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
             return obscured.value;
         }
 
-        public static ObscuredInt operator --(ObscuredInt obscured)
-        {
-            return new ObscuredInt(obscured.value - 1);
-        }
-
         public override string ToString()
         {
             return value.ToString();

@@ -42,28 +42,17 @@ namespace UnityEngine
         /// <summary>Takes effect at the end of the frame.</summary>
         public static void Destroy(Object obj)
         {
-            if (obj)
-            {
-                Engine.pendingDestroy.Add(obj);
-            }
+            Engine.pendingDestroy.Add(obj);
         }
 
         public static void DontDestroyOnLoad(Object obj)
         {
-            GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
-            if (go != null)
-            {
-                go.keepOnLoad = true;
-            }
+            ((GameObject)obj).keepOnLoad = true;
         }
 
         public static Object Instantiate(Object original)
         {
-            GameObject go = original as GameObject;
-            if (go == null)
-            {
-                return original;
-            }
+            GameObject go = (GameObject)original;
             Dictionary<object, object> map = new Dictionary<object, object>();
             GameObject copy = go.CopyTree(null, map);
             copy.name = go.name + "(Clone)";
@@ -80,18 +69,15 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
-            Object copy = Instantiate(original);
-            if (copy is GameObject go)
-            {
-                go.transform.position = position;
-                go.transform.rotation = rotation;
-            }
+            GameObject copy = (GameObject)Instantiate(original);
+            copy.transform.position = position;
+            copy.transform.rotation = rotation;
             return copy;
         }
 
         static void CopyFields(Component source, Component copy, Dictionary<object, object> map)
         {
-            for (Type type = source.GetType(); type != typeof(MonoBehaviour) && type != typeof(Behaviour) && type != typeof(Component); type = type.BaseType)
+            for (Type type = source.GetType(); type != typeof(Component); type = type.BaseType)
             {
                 foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
@@ -155,10 +141,6 @@ namespace UnityEngine
 
         public void SetActive(bool value)
         {
-            if (active == value)
-            {
-                return;
-            }
             bool wasActive = activeInHierarchy;
             active = value;
             if (!wasActive && activeInHierarchy)
@@ -194,7 +176,7 @@ namespace UnityEngine
                     b.awoken = true;
                     Engine.Call(b, "Awake");
                 }
-                if (b.enabledSelf && !destroyed)
+                if (b.enabledSelf)
                 {
                     Engine.Call(b, "OnEnable");
                 }
@@ -258,10 +240,7 @@ namespace UnityEngine
             {
                 b.awoken = true;
                 Engine.Call(b, "Awake");
-                if (b.enabledSelf)
-                {
-                    Engine.Call(b, "OnEnable");
-                }
+                Engine.Call(b, "OnEnable");
             }
             return c;
         }
@@ -271,22 +250,13 @@ namespace UnityEngine
             return components.OfType<T>().FirstOrDefault();
         }
 
-        public bool CompareTag(string value)
-        {
-            return tag == value;
-        }
-
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
             bool received = false;
             foreach (Component c in components.ToList())
             {
-                MethodInfo method = null;
-                for (Type type = c.GetType(); type != null && method == null; type = type.BaseType)
-                {
-                    method = type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                        .FirstOrDefault(m => m.Name == methodName && m.GetParameters().Length <= 1);
-                }
+                MethodInfo method = c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+                    .FirstOrDefault(m => m.Name == methodName && m.GetParameters().Length <= 1);
                 if (method != null)
                 {
                     received = true;
@@ -342,7 +312,7 @@ namespace UnityEngine
 
         public bool CompareTag(string value)
         {
-            return owner.CompareTag(value);
+            return owner.tag == value;
         }
 
         public void SendMessage(string methodName, object value, SendMessageOptions options)
@@ -808,7 +778,7 @@ namespace UnityEngine
         /// <summary>Every live GameObject, oldest first.</summary>
         public static IEnumerable<GameObject> Objects
         {
-            get { return objects.Where(o => !o.destroyed); }
+            get { return objects; }
         }
 
         /// <summary>Runs one frame of 1/30 s.</summary>
@@ -835,7 +805,7 @@ namespace UnityEngine
                 .SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
             foreach (MonoBehaviour b in behaviours.Where(b => !b.started))
             {
-                if (b.enabled && b.gameObject.activeInHierarchy && !b.started)
+                if (b.enabled && b.gameObject.activeInHierarchy)
                 {
                     b.started = true;
                     if (Call(b, "Start") is IEnumerator routine)
@@ -903,7 +873,7 @@ namespace UnityEngine
                 Object obj = pendingDestroy[0];
                 pendingDestroy.RemoveAt(0);
                 GameObject go = obj as GameObject;
-                if (!obj || go == null)
+                if (go == null)
                 {
                     continue;
                 }
@@ -924,7 +894,6 @@ namespace UnityEngine
                 {
                     Call(b, "OnDestroy");
                 }
-                coroutines.RemoveAll(c => c.owner == b);
             }
             go.destroyed = true;
             go.components.ForEach(c => c.destroyed = true);
@@ -949,15 +918,7 @@ namespace UnityEngine
 
         internal static object Invoke(Component target, MethodInfo method, object[] args)
         {
-            try
-            {
-                return method.Invoke(target, args);
-            }
-            catch (TargetInvocationException e)
-            {
-                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
-                return null;
-            }
+            return method.Invoke(target, BindingFlags.DoNotWrapExceptions, null, args, null);
         }
     }
 }
