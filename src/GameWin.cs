@@ -68,6 +68,8 @@ public class GameWin : IgnoreTimeScale
 
         scoreLabel.text = UIManager.score.ToString();
         goldLabel.text = UIManager.golds.ToString();
+        TotleScore = UIManager.score;
+        TotleGold = UIManager.golds;
 
         curButton = "init";
         UIManager.isClickButton = true;

@@ -30,9 +30,9 @@ public class MyUIButton : MonoBehaviour
 
     void OnPress(bool isPressed)
     {
-        // stopMove is set on every press, even when input is locked. Only a release or a Send
-        // clears it.
-        UIManager.stopMove = true;
+        // stopMove follows the press even when input is locked, so a release always clears it;
+        // a Send clears it too.
+        UIManager.stopMove = isPressed;
         if (!UIManager.isClickButton)
         {
             if (isPressed)

@@ -122,6 +122,7 @@ public class Pause : MonoBehaviour
 		}
 		else if (curButton == "Return")
 		{
+			UIManager.isClickButton = true;
 			StartCoroutine(Return());
 		}
 		else if (curButton == "Setting")

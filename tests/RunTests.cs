@@ -156,8 +156,10 @@ public class RunTests
         Assert.Equal(UIManager.UISTATE.GameRun, Play.State);
         Assert.Equal(1f, Time.timeScale);
         Play.Tap("Pause");
+        Assert.True(UICamera.Click("Return"));
         Play.Tap("Return");
         Assert.Equal(UIManager.UISTATE.SelectPlane, Play.State);
+        Assert.Single(Engine.Objects, o => o.name == "SelectPlane(Clone)");
         Assert.Null(Play.Find("GameRun(Clone)"));
         Assert.Null(Play.Find("GamePause(Clone)"));
         Assert.Equal(1f, Time.timeScale);
