@@ -28,13 +28,13 @@ public class GameWin : IgnoreTimeScale
     private int TotleGold;
     private int curLevelID;
     private float curScoreTime;
-    private int a;
+    private int curScoreStep;
     private float totleScoreTime;
-    private int b;
+    private int totleScoreStep;
     private float curGoldTime;
-    private int c;
+    private int curGoldStep;
     private float totleGoldTime;
-    private int d;
+    private int totleGoldStep;
     private int curLevelStars;
     private float t;
     private bool IsFinish;
@@ -241,12 +241,12 @@ public class GameWin : IgnoreTimeScale
             curScoreTime += Time.deltaTime * UIManager.scoreTemp;
             if (curScoreTime > 1)
             {
-                a = UIManager.scoreTemp / 10;
-                if (a < 1)
+                curScoreStep = UIManager.scoreTemp / 10;
+                if (curScoreStep < 1)
                 {
-                    a = 1;
+                    curScoreStep = 1;
                 }
-                curScore += a;
+                curScore += curScoreStep;
                 // Clamped so the last jump can't overshoot the target.
                 if (curScore > UIManager.scoreTemp)
                 {
@@ -264,12 +264,12 @@ public class GameWin : IgnoreTimeScale
             {
                 // The minimum step is 2 here but 1 for the current score. The clamp below covers
                 // an odd remainder.
-                b = (UIManager.score - TotleScore) / 10;
-                if (b < 2)
+                totleScoreStep = (UIManager.score - TotleScore) / 10;
+                if (totleScoreStep < 2)
                 {
-                    b = 2;
+                    totleScoreStep = 2;
                 }
-                TotleScore += b;
+                TotleScore += totleScoreStep;
                 if (TotleScore > UIManager.score)
                 {
                     TotleScore = UIManager.score;
@@ -296,12 +296,12 @@ public class GameWin : IgnoreTimeScale
             curGoldTime += Time.deltaTime * UIManager.goldsTemp;
             if (curGoldTime > 1)
             {
-                c = UIManager.goldsTemp / 10;
-                if (c < 1)
+                curGoldStep = UIManager.goldsTemp / 10;
+                if (curGoldStep < 1)
                 {
-                    c = 1;
+                    curGoldStep = 1;
                 }
-                curGold += c;
+                curGold += curGoldStep;
                 if (curGold > UIManager.goldsTemp)
                 {
                     curGold = UIManager.goldsTemp;
@@ -316,12 +316,12 @@ public class GameWin : IgnoreTimeScale
             totleGoldTime += Time.deltaTime * (UIManager.golds - TotleGold);
             if (totleGoldTime > 1)
             {
-                d = (UIManager.golds - TotleGold) / 10;
-                if (d < 2)
+                totleGoldStep = (UIManager.golds - TotleGold) / 10;
+                if (totleGoldStep < 2)
                 {
-                    d = 2;
+                    totleGoldStep = 2;
                 }
-                TotleGold += d;
+                TotleGold += totleGoldStep;
                 if (TotleGold > UIManager.golds)
                 {
                     TotleGold = UIManager.golds;
