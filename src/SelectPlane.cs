@@ -721,22 +721,22 @@ public class SelectPlane : MonoBehaviour
 			break;
 		case "UpCommon1":
 			int upCoinsIndex = PCManager.PCManagerScript.pc [curPlane].fireAttFull - PCManager.PCManagerScript.pc[curPlane].fireAtt - 1;
-			bool c;
+			bool paid;
 			if (upCoinsIndex > 2) {
 				if (UIManager.LessGold (PCManager.PCManagerScript.pc [curPlane].attUpCoins [upCoinsIndex])) {
-					c = true;
+					paid = true;
 				} else {
-					c = false;
+					paid = false;
 				}
 			} else {
 				if (UIManager.LessDiamonds (PCManager.PCManagerScript.pc [curPlane].attUpCoins [upCoinsIndex])) {
-					c = true;
+					paid = true;
 				} else {
-					c = false;
+					paid = false;
 				}
 			}
 
-			if (c) {
+			if (paid) {
 				PCManager.PCManagerScript.pc [curPlane].fireAtt++;
 				PCManager.PCManagerScript.pc [curPlane].dodgeAtt++;
 				PCManager.PCManagerScript.pc [curPlane].armorAtt++;
