@@ -92,10 +92,10 @@ public class GameRun : MonoBehaviour
 		}
 		UIManager.UIManagerScript.Init(); 
 		UIManager.isClickButton = false;
-		curBlood = (int)PCManager.blood;
+		curBlood = PCManager.blood;
 		goldLabel.text = curGold.ToString();
 		scoreLabel.text = curScore.ToString ();
-		curLife = (int)PCManager.life;
+		curLife = PCManager.life;
 		lifeLabel.text=curLife.ToString();
 		ChangeSkillNum();
 
@@ -150,7 +150,7 @@ public class GameRun : MonoBehaviour
 	{
 		// With health at 15 or below, the shield hint replays every 10 seconds; boodTime starts at
 		// 10 so the first hint shows at once.
-		if ((int)PCManager.blood <= 15)
+		if (PCManager.blood <= 15)
 		{
 			boodTime+=Time.deltaTime;
 			if (boodTime >= 10)
@@ -218,15 +218,15 @@ public class GameRun : MonoBehaviour
 		ChangeLife();
 		// ChangeLife in the same frame has already updated curLife, so this block usually does
 		// nothing, and the label keeps ChangeLife's "X" prefix.
-		if (curLife != (int)PCManager.life)
+		if (curLife != PCManager.life)
 		{
-			curLife = (int)PCManager.life;
+			curLife = PCManager.life;
 			lifeLabel.text= curLife.ToString();
 		}	
 
-		if (curGold != (int)UIManager.goldsTemp)
+		if (curGold != UIManager.goldsTemp)
 		{
-			curGold = (int)UIManager.goldsTemp;
+			curGold = UIManager.goldsTemp;
 			goldLabel.text = curGold.ToString();
 		}	
 
@@ -266,9 +266,9 @@ public class GameRun : MonoBehaviour
 
 	void Blood()
 	{
-		if (curBlood != (int)PCManager.blood)
+		if (curBlood != PCManager.blood)
 		{
-			curBlood = (int)PCManager.blood;
+			curBlood = PCManager.blood;
 			// The health bar is scaled to a maximum of 30; for example, 15 fills it half.
 			bloodSprite.fillAmount = curBlood/30.0f;
 		}
@@ -276,9 +276,9 @@ public class GameRun : MonoBehaviour
 
 	public void ChangeLife()
 	{
-		if (curLife != (int)PCManager.life)
+		if (curLife != PCManager.life)
 		{
-			curLife = (int)PCManager.life;
+			curLife = PCManager.life;
 			lifeLabel.text= "X" + curLife.ToString();
 		}
 		
@@ -294,16 +294,16 @@ public class GameRun : MonoBehaviour
 			UIManager.ChangeAchievement(4);
 			if (skillTipType==4)
 			{
-				UIManager.skillNum[0] = (int)UIManager.skillNum[0] + 10;
-				UIManager.skillNum[1] = (int)UIManager.skillNum[1] + 10;
-				PCManager.life = (int)PCManager.life + 5;
+				UIManager.skillNum[0] = UIManager.skillNum[0] + 10;
+				UIManager.skillNum[1] = UIManager.skillNum[1] + 10;
+				PCManager.life = PCManager.life + 5;
 				ChangeSkillNum();
 			}else if(skillTipType==2)
 			{
-				PCManager.life = (int)PCManager.life +5;
+				PCManager.life = PCManager.life +5;
 			}else
 			{
-				UIManager.skillNum[skillTipType] =(int)UIManager.skillNum[skillTipType] + 5;
+				UIManager.skillNum[skillTipType] =UIManager.skillNum[skillTipType] + 5;
 				ChangeSkillNum();
 				// After a refill, the skill bought is used at once by sending its button name
 				// again, for example type 0 sends "Skill01".
@@ -335,7 +335,7 @@ public class GameRun : MonoBehaviour
 				UIManager.UIManagerScript.UpdateMenu(UIManager.UISTATE.GamePause);
 				break;
 			case "Skill01" :
-			 	if ((int)UIManager.skillNum[0]>0)
+			 	if (UIManager.skillNum[0]>0)
 				{
 					UIManager.skillNum[0]--;
 					PCManager.PCManagerScript.Skill();
@@ -361,11 +361,11 @@ public class GameRun : MonoBehaviour
 				
 				break;
 			case "Skill02" : 
-				if ((int)UIManager.skillNum[1]>0)
+				if (UIManager.skillNum[1]>0)
 				{
 					// When the last shield charge is used, only the bullets are turned to gold,
 					// the current shield is removed, and no new shield or cooldown starts.
-					if ((int)UIManager.skillNum[1] == 1)
+					if (UIManager.skillNum[1] == 1)
 					{
 						BulletBecomeGold();
 						PCManager.PCManagerScript.DestroyShield();
