@@ -456,7 +456,6 @@ public class SelectLevels : MonoBehaviour
 	private void SetData()
 	{
 		UIManager.IsGameWin = false;
-		int SelectPlaneID = PCManager.PCManagerScript.currentPC;
 		// Resets the chosen aircraft's fire level to its starting value before the stage loads.
 		PCManager.PCManagerScript.pc[PCManager.PCManagerScript.currentPC].fireLevel = PCManager.PCManagerScript.GetInitialFire();
 		UIManager.comboPoint = 0;
